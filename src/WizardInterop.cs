@@ -110,7 +110,7 @@ namespace AdminScriptEditor
 			bool isNew;
 			// Trying to create the named mutex is used as a probe: if it already exists, another
 			// process holds it and the editor is taken to be running.
-			Mutex mtx = new Mutex(true, "iTAse", out isNew);
+			Mutex mtx = new Mutex(false, "iTAse", out isNew);
 			// The probe mutex is released right away so this check never keeps the name alive.
 			mtx.Close();
 			return !isNew;
